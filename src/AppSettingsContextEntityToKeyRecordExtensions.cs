@@ -11,12 +11,13 @@ namespace Briraria.Platform.AppSettings
     public static class AppSettingsContextEntityToKeyRecordExtensions
     {
         /// <summary>
-        /// Builds a key record from the four string fields of the setting. No field is checked for
-        /// null.
+        /// Builds a key record from the four string fields of the setting, in the order that
+        /// AppSettings_Queryable_By_InstanceAndNamespaceAndPropertyAndTypename reads: Instance,
+        /// Namespace, Property, Typename. No field is checked for null.
         /// </summary>
         public static global::Briraria.Platform.Storage.EntityFrameworkCore.TvpOperations.KeyRecord<global::System.String,global::System.String,global::System.String,global::System.String> GetPrimaryKeyRecord(this global::Briraria.Platform.AppSettings.IAppSettings appSettings)
         {
-            return new global::Briraria.Platform.Storage.EntityFrameworkCore.TvpOperations.KeyRecord<global::System.String,global::System.String,global::System.String,global::System.String>(appSettings.Namespace,appSettings.Instance,appSettings.Typename,appSettings.Property);
+            return new global::Briraria.Platform.Storage.EntityFrameworkCore.TvpOperations.KeyRecord<global::System.String,global::System.String,global::System.String,global::System.String>(appSettings.Instance,appSettings.Namespace,appSettings.Property,appSettings.Typename);
         }
 
         /// <summary>
