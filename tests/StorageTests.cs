@@ -16,7 +16,9 @@ public class StorageTests
     public async Task CachingService_GroupsRowsOrderedByPropertyWithDistinctInstances()
     {
         using var host = new TestHost();
-        host.Db.AddRange(Row("Cfg", "Default", "b"), Row("Cfg", "Default", "a"), Row("Cfg", "B", "c"), Row("Other", "Default", "a"));
+        host.Db.Add(Row("Cfg", "Default", "b"));
+        await host.Db.SaveChangesAsync();
+        host.Db.AddRange(Row("Cfg", "Default", "a"), Row("Cfg", "B", "c"), Row("Other", "Default", "a"));
         await host.Db.SaveChangesAsync();
 
         var model = await host.Services.GetRequiredService<AppSettingsCachingService<AppSettingsContext, AppSettingsContext>>().GetAsync();
