@@ -8,7 +8,7 @@ public static class AppSettingsPropertyInfoExtensions
     /// </summary>
     public static bool Keep(this AppSettingsPropertyInfo propertyInfo)
     {
-        return propertyInfo.Value == "##AppSettingsPropertyInfo.Keep";
+        return propertyInfo.Value == AppSettingsPropertyInfo.KeepKey;
     }
 
 }
