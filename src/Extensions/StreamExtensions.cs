@@ -15,28 +15,27 @@ public static class StreamExtensions
     public static async Task<int> ReadChunkAsync(this Stream stream, byte[] buffer, int leftover, int maxSizeToRead, CancellationToken cancellationToken = default)
     {
         int totalBytes = 0;
-        int p = 0;
 
-        p = await stream.ReadAsync(buffer, leftover, maxSizeToRead, cancellationToken);
+        int bytesRead = await stream.ReadAsync(buffer, leftover, maxSizeToRead, cancellationToken);
         // Zero from the first read means the stream has ended.
-        if (p == 0)
+        if (bytesRead == 0)
         {
             return 0; // nothing read anymore
         }
 
-        totalBytes += p;
+        totalBytes += bytesRead;
 
         // Keeps reading because a single ReadAsync may return fewer bytes than asked for. Stops
         // early at end of stream.
         while (totalBytes < maxSizeToRead)
         {
-            p = await stream.ReadAsync(buffer, totalBytes + leftover, maxSizeToRead - totalBytes, cancellationToken);
-            if (p == 0)
+            bytesRead = await stream.ReadAsync(buffer, totalBytes + leftover, maxSizeToRead - totalBytes, cancellationToken);
+            if (bytesRead == 0)
             {
                 break;
             }
 
-            totalBytes += p;
+            totalBytes += bytesRead;
         }
 
         return totalBytes;
